@@ -43,9 +43,7 @@ public class PortalCamera : MonoBehaviour {
             }
 			
             foreach (Renderer r in zone.meshes) {
-                // Layer is an index while alwaysOn is a bit mask, so this ANDs the index against
-                // the mask rather than testing bit 1 << layer.
-                if ((r.gameObject.layer & alwaysOn) == 0) {
+                if (((1 << r.gameObject.layer) & alwaysOn) == 0) {
                     r.enabled = false;
                 }
             }

@@ -21,8 +21,7 @@ public class SoundCollider : MonoBehaviour
         if (collision.collider.material == null)
             return;
 
-        // Blocks overlapping contact sounds, but currentContactSource is never assigned, so this
-        // check always passes.
+        // Blocks overlapping contact sounds.
         if (currentContactSource == null || !currentContactSource.isPlaying)
         {
 
@@ -34,7 +33,18 @@ public class SoundCollider : MonoBehaviour
             // The averaged position goes unused; the sound is placed at the first contact point.
             position /= collision.contacts.Length;
 
-            playContactSound(collision.contacts[0].point, collision.relativeVelocity, collision.collider.material);
+            currentContactSource = playContactSound(collision.contacts[0].point, collision.relativeVelocity, collision.collider.material);
+        }
+    }
+
+    void OnCollisionStay(Collision collision)
+    {
+        if (collision.collider.material == null)
+            return;
+
+        if (currentDraggingSource == null || !currentDraggingSource.isPlaying)
+        {
+            currentDraggingSource = playDragSound(collision.contacts[0].point, collision.relativeVelocity, collision.collider.material);
         }
     }
 

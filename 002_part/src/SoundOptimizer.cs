@@ -29,6 +29,8 @@ public class SoundOptimizer : MonoBehaviour {
 		float distance = ((listener.transform.position - transform.position).magnitude);
 		
 		if( distance >= disableDistance ) {
+			// Only the frame that stops the sound records where and when it stopped.
+			if( audio.isPlaying == false ) return;
 			Debug.Log( string.Format("stopping sound {0}", name), this );
 			stopTime = Time.time;
 			stopPos = audio.time;
