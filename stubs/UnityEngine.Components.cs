@@ -60,7 +60,7 @@ namespace UnityEngine
     {
         internal Mesh shared;
 
-        public Mesh mesh { get { return shared ?? (shared = new Mesh()); } set { shared = value; } }
+        public Mesh mesh { get { return shared ?? (shared = new Mesh()); } }
     }
 
     public class Renderer : Behaviour
