@@ -52,11 +52,17 @@ public class SoundCollisionTests
         Assert.True(material.getDrag(new PhysicMaterial("Wood (Instance)"), 0, out clip, out velocity));
         Assert.Equal(("drag_default", 5f), (clip.name, velocity));
 
-        Surface("Table", "Wood");
-        material = SoundMaterialManager.Load(File());
-        Assert.True(material.getContact(new PhysicMaterial("Wood (Instance)"), 0, out clip, out velocity));
+        // A new scene parses the same file again, against its own materials. Wood's contact clip
+        // is missing: no contact sound, and a collision with wood plays nothing.
+        Scene.New();
+        Manager("hit_default", "drag_default");
+        Collider table = Surface("Table", "Wood");
+        material = SoundMaterialManager.Load(file);
+        Assert.False(material.getContact(new PhysicMaterial("Wood (Instance)"), 0, out clip, out velocity));
         Assert.Equal(4f, velocity);
         Assert.Null(clip);
+        Box().SendMessage("OnCollisionEnter", Hit(table, 2));
+        Assert.Empty(Sources());
     }
 
     [Fact]

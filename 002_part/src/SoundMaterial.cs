@@ -35,7 +35,7 @@ public class SoundMaterial
 
     /// <summary>
     /// Returns false with a null clip and 0 velocity when the material has no entry and no default,
-    /// or when its clip list is empty.
+    /// or when its clip list is empty; also false, with a null clip, when the picked clip is missing.
     /// </summary>
     public bool getContact(PhysicMaterial material, float random, out AudioClip clip, out float refVel)
     {
@@ -67,6 +67,8 @@ public class SoundMaterial
         int index = Mathf.RoundToInt(random * (collidedMaterial.contact.audioClips.Length - 1));
         clip = collidedMaterial.contact.audioClips[index];
         refVel = collidedMaterial.contact.referenceVelocity;
+        if (clip == null)
+            return false;
         return true;
     }// getContact()
 
@@ -100,7 +102,6 @@ public class SoundMaterial
         int index = Mathf.RoundToInt(random * (collidedMaterial.drag.audioClips.Length - 1));
         clip = collidedMaterial.drag.audioClips[index];
         refVel = collidedMaterial.drag.referenceVelocity;
-        // Unlike getContact, a null clip in the drag list also returns false.
         if (clip == null)
             return false;
         return true;

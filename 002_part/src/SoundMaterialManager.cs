@@ -15,12 +15,13 @@ public class SoundMaterialManager : MonoBehaviour {
 	public AudioClip[] audioClips;
 	
 	/// <summary>
-	/// The first instance to wake becomes the one that Load and FindAudioClip use. Later instances
-	/// only log.
+	/// The first instance to wake becomes the one that Load and FindAudioClip use, and empties the
+	/// cache, whose entries hold the last scene's materials and clips. Later instances only log.
 	/// </summary>
 	void Awake() {
 		if( THIS == null ) {
 			THIS = this;
+			allMaterials.Clear();
 		}
 		else {
 			Debug.Log("More than one SoundMaterialManager found. There should be only one!");
@@ -36,7 +37,8 @@ public class SoundMaterialManager : MonoBehaviour {
 		
 		// fetch from cache
 		SoundMaterial material = null;
-		// Only non-null results are cached, so an asset is parsed at most once after it succeeds.
+		// Only non-null results are cached, so an asset is parsed at most once a scene after it
+		// succeeds.
 		if( allMaterials.TryGetValue(asset, out material) == false ) {
 			material = XMLLoader.Load(asset);
 			if( material != null) {
