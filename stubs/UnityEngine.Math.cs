@@ -97,7 +97,6 @@ namespace UnityEngine
     public static class Mathf
     {
         public static float Min(float a, float b) { return a < b ? a : b; }
-        public static int RoundToInt(float f) { return (int)Math.Round(f); }
     }
 
     public static class Random

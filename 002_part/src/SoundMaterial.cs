@@ -64,7 +64,7 @@ public class SoundMaterial
         }
 
         // pick the audio clip properties 
-        int index = Mathf.RoundToInt(random * (collidedMaterial.contact.audioClips.Length - 1));
+        int index = (int)Mathf.Min(random * collidedMaterial.contact.audioClips.Length, collidedMaterial.contact.audioClips.Length - 1);
         clip = collidedMaterial.contact.audioClips[index];
         refVel = collidedMaterial.contact.referenceVelocity;
         if (clip == null)
@@ -99,7 +99,7 @@ public class SoundMaterial
         }
 
         // pick the audio clip properties 
-        int index = Mathf.RoundToInt(random * (collidedMaterial.drag.audioClips.Length - 1));
+        int index = (int)Mathf.Min(random * collidedMaterial.drag.audioClips.Length, collidedMaterial.drag.audioClips.Length - 1);
         clip = collidedMaterial.drag.audioClips[index];
         refVel = collidedMaterial.drag.referenceVelocity;
         if (clip == null)
