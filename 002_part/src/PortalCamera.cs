@@ -127,7 +127,7 @@ public class PortalCamera : MonoBehaviour {
             Bounds bounds = new Bounds(l.transform.position, new Vector3(l.range, l.range, l.range));
             
             // Check for intersection or even just just falling within the light range
-            if(GeometryUtility.TestPlanesAABB(frustum, bounds) && l.enabled == false) {
+            if(GeometryUtility.TestPlanesAABB(destFrustum, bounds) && l.enabled == false) {
                 l.enabled = true;
             
                 foreach(Renderer r in pair.Value) {
