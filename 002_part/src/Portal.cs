@@ -33,7 +33,7 @@ public class Portal : MonoBehaviour {
 		normals[2] = new Vector3(0,1,0);
 		normals[3] = new Vector3(0,1,0);
 		
-		int[] indexs = new int[]{0, 1, 2, 2, 3, 1};
+		int[] indexs = new int[]{0, 1, 2, 2, 3, 0};
         
 		// Assign mesh onto portal
 		MeshFilter mf = (MeshFilter)GetComponent(typeof(MeshFilter));
