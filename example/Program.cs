@@ -101,7 +101,7 @@ static class Program
         Collider floor = Make("Floor", 0, 0, 0, typeof(Collider)).GetComponent<Collider>();
         floor.sharedMaterial = new PhysicMaterial("Default");
         GameObject box = Make("Box", 3, 1, 3, typeof(Collider), typeof(SoundCollider));
-        box.GetComponent<SoundCollider>().soundMaterialFile = new TextAsset(File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "002_part", "src", "SoundMaterial.xml"))) { name = "SoundMaterial" };
+        box.GetComponent<SoundCollider>().soundMaterialFile = new TextAsset(File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "src", "SoundMaterial.xml"))) { name = "SoundMaterial" };
         GameObject hum = Make("Generator hum", 0, 2, -8, typeof(AudioSource), typeof(SoundOptimizer));
         hum.GetComponent<AudioSource>().clip = new AudioClip("generator", 10);
         hum.GetComponent<SoundOptimizer>().disableDistance = 30;

@@ -7,7 +7,7 @@ using Xunit;
 public class SoundCollisionTests
 {
     /// <summary>The shipped sound-material file, as a new asset.</summary>
-    static TextAsset File() => new TextAsset(System.IO.File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "002_part", "src", "SoundMaterial.xml"))) { name = "SoundMaterial" };
+    static TextAsset File() => new TextAsset(System.IO.File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "src", "SoundMaterial.xml"))) { name = "SoundMaterial" };
 
     static Collider Surface(string name, string material)
     {
