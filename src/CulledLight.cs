@@ -19,6 +19,6 @@ public class CulledLight : CulledObject {
 	/// The light lights exactly the union of layers of the zones it is in.
 	/// </summary>
 	protected override void UpdateCullingMask(LayerMask mask) {
-		light.cullingMask = (int)mask;
+		light.cullingMask = mask;
     }
 }

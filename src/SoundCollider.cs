@@ -24,15 +24,6 @@ public class SoundCollider : MonoBehaviour
         // Blocks overlapping contact sounds.
         if (currentContactSource == null || !currentContactSource.isPlaying)
         {
-
-            Vector3 position = Vector3.zero;
-            foreach (ContactPoint contact in collision.contacts)
-            {
-                position += contact.point;
-            }
-            // The averaged position goes unused; the sound is placed at the first contact point.
-            position /= collision.contacts.Length;
-
             currentContactSource = playContactSound(collision.contacts[0].point, collision.relativeVelocity, collision.collider.material);
         }
     }
