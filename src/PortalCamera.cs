@@ -204,11 +204,11 @@ public class PortalCamera : MonoBehaviour {
 		Vector3[] norms = mesh.normals;
         
         //get out vector...or we could just test the camera's forward vector...
-        Vector3 get = camera.transform.position - portal.transform.TransformPoint(verts[0]);
-        get.Normalize();
+        Vector3 toCamera = camera.transform.position - portal.transform.TransformPoint(verts[0]);
+        toCamera.Normalize();
         
         //get out dot product
-        float dot = Vector3.Dot(get, portal.transform.TransformDirection(norms[0]));
+        float dot = Vector3.Dot(toCamera, portal.transform.TransformDirection(norms[0]));
         
         //if 0 we are at 90 degrees which basically means we are on the plane
         //if we are negative then we are behind and too far up/down to see it
